@@ -1,0 +1,69 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class CarInputsAcceleration : MonoBehaviour
+{
+	/// <summary>
+	/// These statics are shared across instances and read by CarInputsReverse. Start resets them
+	/// for each scene.
+	/// </summary>
+	[NonSerialized]
+	public static float accelatorSpeed;
+
+	[NonSerialized]
+	public static bool isAccelaratorWithTakeOff;
+
+	[NonSerialized]
+	public static bool up_Pressed;
+
+	public Texture up;
+
+	public CarInputsAcceleration()
+	{
+	}
+
+	public virtual void Start()
+	{
+		isAccelaratorWithTakeOff = false;
+		up_Pressed = false;
+		accelatorSpeed = (float)0;
+	}
+
+	public virtual void Update()
+	{
+		// With no pedal held, the value drops 0.5 per frame down to zero. CarInputsReverse raises
+		// it back up from zero or below. Both steps are per frame, so the rate depends on frame
+		// rate.
+		if (!up_Pressed && !isAccelaratorWithTakeOff && !CarInputsReverse.down_Pressed && accelatorSpeed >= 0f)
+		{
+			accelatorSpeed -= 0.5f;
+		}
+	}
+
+	public virtual void OnGUI()
+	{
+		GUI.Label(new Rect((float)0, (float)0, (float)500, (float)50), "Accelometer:" + accelatorSpeed);
+		// The speed label is drawn on every platform, but the button only on touch players.
+		if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.WP8Player && Application.platform != RuntimePlatform.IPhonePlayer)
+		{
+			return;
+		}
+		GUI.backgroundColor = Color.clear;
+		if (GUI.RepeatButton(new Rect((float)(Screen.width - 150), (float)(Screen.height - 150), (float)150, (float)150), up))
+		{
+			// It only adds while the value is at most 1, so it tops out at 1.2.
+			if (!(accelatorSpeed > 1f) && !CarInputsReverse.down_Pressed)
+			{
+				up_Pressed = true;
+				isAccelaratorWithTakeOff = true;
+				accelatorSpeed += 0.2f;
+			}
+		}
+		else if (up_Pressed && isAccelaratorWithTakeOff && !CarInputsReverse.down_Pressed)
+		{
+			up_Pressed = false;
+			isAccelaratorWithTakeOff = false;
+		}
+	}
+}
