@@ -263,6 +263,7 @@ public class CarControllerScriptenemy : MonoBehaviour
 		WheelFRTrans.localEulerAngles = frontRightEuler;
 		WheelPosition();
 		ReverseSlip();
+		EngineSound();
 	}
 
 	public virtual void WheelPosition()
@@ -297,5 +298,8 @@ public class CarControllerScriptenemy : MonoBehaviour
 
 	public virtual void OnCollisionEnter(Collision other)
 	{
+		// The sparks and the crash sound remove themselves through their DestroyTimerScript.
+		Instantiate(Spark, transform.position, transform.rotation);
+		Instantiate(collisionSound, transform.position, transform.rotation);
 	}
 }

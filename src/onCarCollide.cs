@@ -34,6 +34,7 @@ public class onCarCollide : MonoBehaviour
 			// Changing the tag means a single traffic car can cost at most one life. Arcade races
 			// never cost a life.
 			other.gameObject.tag =   "enemy2"  ;
+			lastGameObject = other.gameObject;
 			if(! playScene.isArcadeGame)
 				playScene.totalLife--;
 			playScene.myConstantCloseCall = 1  ;

@@ -224,7 +224,7 @@ public class playScene : MonoBehaviour
 						isGameOver = -1;
 						totalTime = 0;
 					}
-					myLifeText.text = "Time : " + Mathf.Round(totalTime / 1800) + " : " + Mathf.Round(totalTime / 60);
+					myLifeText.text = "Time : " + Mathf.Round(totalTime / 1800) + " : " + Mathf.Round(totalTime / 30 % 60);
 				}
 				myFrameCount++;
 				myScoreText.text = "Score : " + myScore;
@@ -278,11 +278,11 @@ public class playScene : MonoBehaviour
 					if (myFrameCount % 45 == 0)
 					{
 						int[] carPosArr = new int[4] {(int)finalterrain1, (int)finalterrain2, (int)finalterrain3, (int)finalterrain4};
-						// Random.Range with ints excludes the maximum, so only lanes 0 to 2 and
-						// enemy prefabs 0 to Length-2 are ever chosen.
-						int randomCarPosIndex = Random.Range(0, 3);
+						// Random.Range with ints excludes the maximum, so these pick any of the four
+						// lanes and any enemy prefab.
+						int randomCarPosIndex = Random.Range(0, 4);
 						GameObject enemayCarInst;
-						enemayCarInst = (GameObject)Instantiate(myEnemyArr[Random.Range(0, myEnemyArr.Length - 1)]);
+						enemayCarInst = (GameObject)Instantiate(myEnemyArr[Random.Range(0, myEnemyArr.Length)]);
 						Vector3 enemyPos = enemayCarInst.transform.position;
 						enemyPos.z = myFinalCar.transform.position.z + 220;
 						enemyPos.x = carPosArr[randomCarPosIndex];
@@ -312,7 +312,7 @@ public class playScene : MonoBehaviour
 							if (randomCarPosIndex == 5)
 								randomCarPosIndex = 1;
 							GameObject enemayCarInst1;
-							enemayCarInst1 = (GameObject)Instantiate(myEnemyArr[Random.Range(0, myEnemyArr.Length - 1)]);
+							enemayCarInst1 = (GameObject)Instantiate(myEnemyArr[Random.Range(0, myEnemyArr.Length)]);
 							Vector3 enemyPos1 = enemayCarInst1.transform.position;
 							enemyPos1.z = myFinalCar.transform.position.z + 220;
 							enemyPos1.x = carPosArr[randomCarPosIndex];
