@@ -11,12 +11,19 @@ public static class Scenes
 
 	public static void Register()
 	{
-		Engine.Register("homePage", HomePage);
-		Engine.Register("waySelect", WaySelect);
-		Engine.Register("garage", Garage);
-		Engine.Register("playScene", PlayScene);
-		Engine.Register("iapScene", () => buttons.Clear());
+		Register("homePage", HomePage);
+		Register("waySelect", WaySelect);
+		Register("garage", Garage);
+		Register("playScene", PlayScene);
+		Register("iapScene", () => { });
 	}
+
+	/// <summary>Each scene starts with no button objects of its own.</summary>
+	static void Register(string name, System.Action build) => Engine.Register(name, () =>
+	{
+		buttons.Clear();
+		build();
+	});
 
 	static GameObject Obj(string name, float x, float y, float z, GameObject parent = null)
 	{
@@ -36,7 +43,6 @@ public static class Scenes
 
 	static Camera Cam(float x, float y, float z, Quaternion rotation, float size, GameObject parent = null)
 	{
-		buttons.Clear();
 		GameObject g = Obj("Main Camera", x, y, z, parent);
 		g.transform.localRotation = rotation;
 		Camera camera = g.AddComponent<Camera>();
