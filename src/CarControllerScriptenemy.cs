@@ -213,13 +213,13 @@ public class CarControllerScriptenemy : MonoBehaviour
 
 	public virtual void EngineSound()
 	{
-		// This picks the first gear whose ratio is above the speed. Pitch then runs from 1 at the
-		// previous ratio to 2 at this one. Example: ratios {20,40,60} at speed 30 give gear 1 and
-		// pitch (30-20)/(40-20)+1 = 1.5.
+		// This picks the first gear whose ratio is above the speed, or the last gear when none is.
+		// Pitch then runs from 1 at the previous ratio to 2 at this one. Example: ratios {20,40,60}
+		// at speed 30 give gear 1 and pitch (30-20)/(40-20)+1 = 1.5.
 		int num = 0;
 		while (num < gearRatio.Length)
 		{
-			if (gearRatio[num] > currentSpeed)
+			if (gearRatio[num] > currentSpeed || num == gearRatio.Length - 1)
 			{
 				gear = num;
 				break;

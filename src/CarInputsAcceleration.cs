@@ -33,11 +33,11 @@ public class CarInputsAcceleration : MonoBehaviour
 	public virtual void Update()
 	{
 		// With no pedal held, the value drops 0.5 per frame down to zero. CarInputsReverse raises
-		// it back up from zero or below. Both steps are per frame, so the rate depends on frame
+		// it back up to zero from below. Both steps are per frame, so the rate depends on frame
 		// rate.
 		if (!up_Pressed && !isAccelaratorWithTakeOff && !CarInputsReverse.down_Pressed && accelatorSpeed >= 0f)
 		{
-			accelatorSpeed -= 0.5f;
+			accelatorSpeed = Mathf.Max(accelatorSpeed - 0.5f, 0f);
 		}
 	}
 

@@ -24,11 +24,11 @@ public class CarInputsReverse : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// This mirrors the decay in CarInputsAcceleration: values at or below zero climb 0.5 per
-		// frame when nothing is held.
+		// This mirrors the decay in CarInputsAcceleration: values below zero climb 0.5 per frame,
+		// up to zero, when nothing is held.
 		if (!down_Pressed && !isAccelaratorWithTakeOff && CarInputsAcceleration.accelatorSpeed <= 0f)
 		{
-			CarInputsAcceleration.accelatorSpeed += 0.5f;
+			CarInputsAcceleration.accelatorSpeed = Mathf.Min(CarInputsAcceleration.accelatorSpeed + 0.5f, 0f);
 		}
 	}
 

@@ -152,8 +152,8 @@ public class playScene : MonoBehaviour
 	}
 
 	/// <summary>
-	/// isGameOver counts down: 1 means playing, it drops to 0 on the frame the last life is lost
-	/// (the car is destroyed then), and below 0 it shows the results overlay.
+	/// isGameOver counts down: 1 means playing, it drops to 0 on the frame the last life is lost,
+	/// at 0 or below it shows the results overlay, and below 0 the car is destroyed.
 	/// </summary>
 	public virtual void Update()
 	{
@@ -211,7 +211,7 @@ public class playScene : MonoBehaviour
 				{
 					myLifeText.text = "Life : " + totalLife;
 					// Once lives reach 0, isGameOver goes from 1 to 0 and then negative, so the
-					// car is destroyed on the frame at 0 and the results show on the next frame.
+					// results show from the next frame and the car is destroyed once it is negative.
 					if (totalLife <= 0)
 						isGameOver--;
 					else
@@ -414,28 +414,28 @@ public class playScene : MonoBehaviour
 							myConstantCloseCallCounter = 90;
 							enemayArrCar.tag = "enemy1";
 						}
-						if (enemayArrCar.tag == "enemy" || enemayArrCar.tag == "enemy1")
+					}
+					if (enemayArrCar.tag == "enemy" || enemayArrCar.tag == "enemy1")
+					{
+						// Pushes the car back to its spawn x so collisions cannot shove it out
+						// of its lane.
+						enemyCarXPosDif = (float)enemyArrXPosList[i];
+						enemyCarXPosDif = -enemayArrCar.transform.position.x + enemyCarXPosDif;
+						Vector3 enemyCarXPosVector;
+						enemyCarXPosVector = new Vector3(enemyCarXPosDif, 0, 0);
+						enemayArrCar.rigidbody.MovePosition(enemayArrCar.rigidbody.position + enemyCarXPosVector);
+						enemyCarLeftMov = new Vector3();
+						if (enemayArrCar.transform.position.x < 230)
 						{
-							// Pushes the car back to its spawn x so collisions cannot shove it out
-							// of its lane.
-							enemyCarXPosDif = (float)enemyArrXPosList[i];
-							enemyCarXPosDif = -enemayArrCar.transform.position.x + enemyCarXPosDif;
-							Vector3 enemyCarXPosVector;
-							enemyCarXPosVector = new Vector3(enemyCarXPosDif, 0, 0);
-							enemayArrCar.rigidbody.MovePosition(enemayArrCar.rigidbody.position + enemyCarXPosVector);
-							enemyCarLeftMov = new Vector3();
-							if (enemayArrCar.transform.position.x < 230)
-							{
-								if (isOneWayGame == false)
-									enemyCarLeftMov = new Vector3(0, 180, 0);
-								else
-									enemyCarLeftMov = new Vector3(0, 0, 0);
-							}
+							if (isOneWayGame == false)
+								enemyCarLeftMov = new Vector3(0, 180, 0);
 							else
 								enemyCarLeftMov = new Vector3(0, 0, 0);
-							enemyCarLeftQuat = Quaternion.Euler(enemyCarLeftMov);
-							enemayArrCar.rigidbody.MoveRotation(enemyCarLeftQuat);
 						}
+						else
+							enemyCarLeftMov = new Vector3(0, 0, 0);
+						enemyCarLeftQuat = Quaternion.Euler(enemyCarLeftMov);
+						enemayArrCar.rigidbody.MoveRotation(enemyCarLeftQuat);
 					}
 					if (enemayArrCar.transform.position.z < myFinalCar.transform.position.z - 15)
 					{
@@ -443,6 +443,7 @@ public class playScene : MonoBehaviour
 						enemyArrList.RemoveAt(i);
 						enemyArrXPosList.RemoveAt(i);
 						Destroy(enemayArrCar);
+						i--;
 					}
 				}
 				myConstantCloseCallCounter--;
@@ -460,7 +461,7 @@ public class playScene : MonoBehaviour
 			}
 			else
 			{
-				if (isGameOver == 0 && myFinalCar != null)
+				if (myFinalCar != null)
 					Destroy(myFinalCar);
 			}
 		}

@@ -129,6 +129,7 @@ public class PauseAndResultsTests : Play
 		Game.Frames(2, false);
 		Assert.DoesNotContain("button: " + button, Screen());
 		Game.Frames(100, false);
+		Assert.True(race.myFinalCar == null);
 		int coins = 100 + (race.myFinalCoins - 100) + race.myScore / 10;
 		Assert.Contains("score : " + race.myScore + " ~~~> Coins : " + race.myScore / 10, Screen());
 		Assert.Contains("Available Coin Balance : " + coins, Screen());

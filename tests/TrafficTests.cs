@@ -53,6 +53,10 @@ public class TrafficTests : Play
 		Assert.NotEqual(0, car.WheelRLTrans.localEulerAngles.x);
 		Assert.Equal(1, car.gear);
 		Assert.Equal((car.currentSpeed - 25) / 25 + 1, car.audio.pitch, 4);
+		car.gearRatio = new[] { 10, 20 };
+		Game.Frames(1, false);
+		Assert.Equal(1, car.gear);
+		Assert.Equal((car.currentSpeed - 10) / 10 + 1, car.audio.pitch, 4);
 	}
 }
 
@@ -73,8 +77,14 @@ public class PedalTests : Play
 		Game.Hold(Accelerator, Bottom, 10);
 		Assert.Equal(1.2f, CarInputsAcceleration.accelatorSpeed, 4);
 		Assert.False(CarInputsReverse.down_Pressed);
-		Game.Frames(2, false);
-		Assert.True(CarInputsAcceleration.accelatorSpeed < 0.5f);
+		Game.Frames(3, false);
+		Assert.Equal(0, CarInputsAcceleration.accelatorSpeed);
+		Game.Hold(Accelerator, Bottom, 10);
+		Game.Frames(1, false);
+		Game.Hold(Reverse, Bottom, 5);
+		Assert.Equal(-1.3f, CarInputsAcceleration.accelatorSpeed, 4);
+		Game.Frames(3, false);
+		Assert.Equal(0, CarInputsAcceleration.accelatorSpeed);
 		Input.mousePosition = new Vector3(Brake, Bottom, 0);
 		Game.Frames(3, true);
 		Assert.True(CarInputsBreaks.breaks_Pressed);

@@ -106,6 +106,8 @@ namespace UnityEngine
 		public static float Round(float f) => (float)Math.Round(f);
 		public static float Ceil(float f) => (float)Math.Ceiling(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
+		public static float Max(float a, float b) => Math.Max(a, b);
+		public static float Min(float a, float b) => Math.Min(a, b);
 	}
 
 	public static class Random
