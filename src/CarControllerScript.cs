@@ -12,15 +12,15 @@ public class CarControllerScript : MonoBehaviour
 
 	public WheelCollider WheelRR;
 
-	public float maxTorque = (float)50;
+	public float maxTorque = 50;
 
-	public float lowestSteerAtSpeed = (float)50;
+	public float lowestSteerAtSpeed = 50;
 
-	public float lowSpeedSteerAngel = (float)10;
+	public float lowSpeedSteerAngel = 10;
 
-	public float highSpeedSteerAngel = (float)5;
+	public float highSpeedSteerAngel = 5;
 
-	public float maxBrakeTorque = (float)100;
+	public float maxBrakeTorque = 100;
 
 	/// <summary>
 	/// The player's car is the only one, so playScene and garageScript reach these through the
@@ -50,13 +50,13 @@ public class CarControllerScript : MonoBehaviour
 		{
 			WheelRR.motorTorque = maxTorque;
 			WheelRL.motorTorque = maxTorque;
-			WheelFR.brakeTorque = (float)0;
-			WheelFL.brakeTorque = (float)0;
+			WheelFR.brakeTorque = 0;
+			WheelFL.brakeTorque = 0;
 		}
 		else
 		{
-			WheelRR.motorTorque = (float)0;
-			WheelRL.motorTorque = (float)0;
+			WheelRR.motorTorque = 0;
+			WheelRL.motorTorque = 0;
 			WheelFR.brakeTorque = maxBrakeTorque;
 			WheelFL.brakeTorque = maxBrakeTorque;
 		}

@@ -20,17 +20,17 @@ public class CarControllerScriptenemy : MonoBehaviour
 
 	public Transform WheelRRTrans;
 
-	public float maxTorque = (float)50;
+	public float maxTorque = 50;
 
-	public float lowestSteerAtSpeed = (float)50;
+	public float lowestSteerAtSpeed = 50;
 
-	public float lowSpeedSteerAngel = (float)10;
+	public float lowSpeedSteerAngel = 10;
 
-	public float highSpeedSteerAngel = (float)1;
+	public float highSpeedSteerAngel = 1;
 
 	private bool braked;
 
-	public float maxBrakeTorque = (float)100;
+	public float maxBrakeTorque = 100;
 
 	private float mySidewayFriction;
 
@@ -50,11 +50,11 @@ public class CarControllerScriptenemy : MonoBehaviour
 
 	public float currentSpeed;
 
-	public float topSpeed = (float)80;
+	public float topSpeed = 80;
 
-	public float maxReverseSpeed = (float)50;
+	public float maxReverseSpeed = 50;
 
-	public float decellarationSpeed = (float)30;
+	public float decellarationSpeed = 30;
 
 	public int[] gearRatio;
 
@@ -92,8 +92,8 @@ public class CarControllerScriptenemy : MonoBehaviour
 		// friction.
 		myForwardFriction = WheelRR.forwardFriction.stiffness;
 		mySidewayFriction = WheelRR.sidewaysFriction.stiffness;
-		slipForwardFriction = (float)0.05f;
-		slipSidewayFriction = (float)0.084999997079372406;
+		slipForwardFriction = 0.05f;
+		slipSidewayFriction = 0.084999997f;
 	}
 
 	public virtual void FixedUpdate()
@@ -125,27 +125,27 @@ public class CarControllerScriptenemy : MonoBehaviour
 			{
 				WheelFR.brakeTorque = maxBrakeTorque;
 				WheelFL.brakeTorque = maxBrakeTorque;
-				WheelRR.motorTorque = (float)0;
-				WheelRL.motorTorque = (float)0;
+				WheelRR.motorTorque = 0;
+				WheelRL.motorTorque = 0;
 				SetRearSlip(slipForwardFriction, slipSidewayFriction);
 			}
 			else if (currentSpeed < 0f)
 			{
 				WheelRR.brakeTorque = maxBrakeTorque;
 				WheelRL.brakeTorque = maxBrakeTorque;
-				WheelRR.motorTorque = (float)0;
-				WheelRL.motorTorque = (float)0;
-				SetRearSlip((float)1, (float)1);
+				WheelRR.motorTorque = 0;
+				WheelRL.motorTorque = 0;
+				SetRearSlip(1, 1);
 			}
 			else
 			{
-				SetRearSlip((float)1, (float)1);
+				SetRearSlip(1, 1);
 			}
 		}	
 		else
 		{
-			WheelFR.brakeTorque = (float)0;
-			WheelFL.brakeTorque = (float)0;
+			WheelFR.brakeTorque = 0;
+			WheelFL.brakeTorque = 0;
 			SetRearSlip(myForwardFriction, mySidewayFriction);
 		}
 		
@@ -159,18 +159,18 @@ public class CarControllerScriptenemy : MonoBehaviour
 		currentSpeed = Mathf.Round(currentSpeed);
 		// Motor torque applies only between -maxReverseSpeed and topSpeed, and only while not
 		// braked.
-		if (currentSpeed <= topSpeed && currentSpeed > -(float)maxReverseSpeed && !braked)
+		if (currentSpeed <= topSpeed && currentSpeed > -maxReverseSpeed && !braked)
 		{
 			WheelRR.motorTorque = maxTorque;
 			WheelRL.motorTorque = maxTorque;
 		}
 		else
 		{
-			WheelRR.motorTorque = (float)0;
-			WheelRL.motorTorque = (float)0;
+			WheelRR.motorTorque = 0;
+			WheelRL.motorTorque = 0;
 		}
 		// Steering is held at zero, so the car only drives straight ahead.
-		float steerAngle = (float)0;
+		float steerAngle = 0;
 		WheelFL.steerAngle = steerAngle;
 		WheelFR.steerAngle = steerAngle;
 	}
@@ -226,7 +226,7 @@ public class CarControllerScriptenemy : MonoBehaviour
 			}
 			num++;
 		}
-		float num2 = (float)0;
+		float num2 = 0;
 		float num3 = 0f;
 		if (num == 0)
 		{
@@ -237,7 +237,7 @@ public class CarControllerScriptenemy : MonoBehaviour
 			num2 = gearRatio[num - 1];
 		}
 		num3 = gearRatio[num];
-		float pitch = (currentSpeed - num2) / (num3 - num2) + (float)1;
+		float pitch = (currentSpeed - num2) / (num3 - num2) + 1;
 		audio.pitch = pitch;
 	}
 
@@ -249,10 +249,10 @@ public class CarControllerScriptenemy : MonoBehaviour
 		}
 		// rpm/60*360 is degrees per second, and deltaTime scales it per frame. Example: 120 rpm
 		// spins the mesh 720 degrees per second.
-		WheelFLTrans.Rotate((float)(WheelFL.rpm / 60 * 360) * Time.deltaTime, (float)0, (float)0);
-		WheelFRTrans.Rotate((float)(WheelFR.rpm / 60 * 360) * Time.deltaTime, (float)0, (float)0);
-		WheelRLTrans.Rotate((float)(WheelRL.rpm / 60 * 360) * Time.deltaTime, (float)0, (float)0);
-		WheelRRTrans.Rotate((float)(WheelRR.rpm / 60 * 360) * Time.deltaTime, (float)0, (float)0);
+		WheelFLTrans.Rotate(WheelFL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+		WheelFRTrans.Rotate(WheelFR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+		WheelRLTrans.Rotate(WheelRL.rpm / 60 * 360 * Time.deltaTime, 0, 0);
+		WheelRRTrans.Rotate(WheelRR.rpm / 60 * 360 * Time.deltaTime, 0, 0);
 		float frontLeftAngle = WheelFL.steerAngle - WheelFLTrans.localEulerAngles.z;
 		Vector3 frontLeftEuler = WheelFLTrans.localEulerAngles;
 		frontLeftEuler.y = frontLeftAngle;

@@ -27,7 +27,7 @@ public class CarInputsAcceleration : MonoBehaviour
 	{
 		isAccelaratorWithTakeOff = false;
 		up_Pressed = false;
-		accelatorSpeed = (float)0;
+		accelatorSpeed = 0;
 	}
 
 	public virtual void Update()
@@ -43,14 +43,14 @@ public class CarInputsAcceleration : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		GUI.Label(new Rect((float)0, (float)0, (float)500, (float)50), "Accelometer:" + accelatorSpeed);
+		GUI.Label(new Rect(0, 0, 500, 50), "Accelometer:" + accelatorSpeed);
 		// The speed label is drawn on every platform, but the button only on touch players.
 		if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.WP8Player && Application.platform != RuntimePlatform.IPhonePlayer)
 		{
 			return;
 		}
 		GUI.backgroundColor = Color.clear;
-		if (GUI.RepeatButton(new Rect((float)(Screen.width - 150), (float)(Screen.height - 150), (float)150, (float)150), up))
+		if (GUI.RepeatButton(new Rect(Screen.width - 150, Screen.height - 150, 150, 150), up))
 		{
 			// It only adds while the value is at most 1, so it tops out at 1.2.
 			if (!(accelatorSpeed > 1f) && !CarInputsReverse.down_Pressed)

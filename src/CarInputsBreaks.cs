@@ -27,7 +27,7 @@ public class CarInputsBreaks : MonoBehaviour
 		GUI.backgroundColor = Color.clear;
 		// RepeatButton reports true on each GUI call while held, so the flag tracks the touch and
 		// clears on release.
-		if (GUI.RepeatButton(new Rect((float)170, (float)(Screen.height - 200), (float)170, (float)170), breaks))
+		if (GUI.RepeatButton(new Rect(170, Screen.height - 200, 170, 170), breaks))
 		{
 			breaks_Pressed = true;
 		}

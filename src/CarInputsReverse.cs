@@ -41,7 +41,7 @@ public class CarInputsReverse : MonoBehaviour
 		GUI.backgroundColor = Color.clear;
 		// This button covers the full width of the bottom 200 pixels, so it overlaps the brake
 		// area.
-		if (GUI.RepeatButton(new Rect((float)0, (float)(Screen.height - 200), (float)Screen.width, (float)200), down))
+		if (GUI.RepeatButton(new Rect(0, Screen.height - 200, Screen.width, 200), down))
 		{
 			// It subtracts only while the value is -1 or above, so the lowest reachable value is
 			// -1.5.

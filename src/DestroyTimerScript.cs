@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class DestroyTimerScript : MonoBehaviour
 {
-	public float destroyAfter = (float)2;
+	public float destroyAfter = 2;
 
 	private float timer;
 
