@@ -216,28 +216,28 @@ public class CarControllerScriptenemy : MonoBehaviour
 		// This picks the first gear whose ratio is above the speed, or the last gear when none is.
 		// Pitch then runs from 1 at the previous ratio to 2 at this one. Example: ratios {20,40,60}
 		// at speed 30 give gear 1 and pitch (30-20)/(40-20)+1 = 1.5.
-		int num = 0;
-		while (num < gearRatio.Length)
+		int gearIndex = 0;
+		while (gearIndex < gearRatio.Length)
 		{
-			if (gearRatio[num] > currentSpeed || num == gearRatio.Length - 1)
+			if (gearRatio[gearIndex] > currentSpeed || gearIndex == gearRatio.Length - 1)
 			{
-				gear = num;
+				gear = gearIndex;
 				break;
 			}
-			num++;
+			gearIndex++;
 		}
-		float num2 = 0;
-		float num3 = 0f;
-		if (num == 0)
+		float lowerRatio = 0f;
+		float upperRatio = 0f;
+		if (gearIndex == 0)
 		{
-			num2 = 0f;
+			lowerRatio = 0f;
 		}
 		else
 		{
-			num2 = gearRatio[num - 1];
+			lowerRatio = gearRatio[gearIndex - 1];
 		}
-		num3 = gearRatio[num];
-		float pitch = (currentSpeed - num2) / (num3 - num2) + 1;
+		upperRatio = gearRatio[gearIndex];
+		float pitch = (currentSpeed - lowerRatio) / (upperRatio - lowerRatio) + 1;
 		audio.pitch = pitch;
 	}
 
