@@ -55,7 +55,6 @@ public class playScene : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		bool m = true;
 		// -1 is the value Unity treats as never sleeping, so the screen stays on while steering by
 		// tilt with no touches.
 		Screen.sleepTimeout = -1;
@@ -71,7 +70,7 @@ public class playScene : MonoBehaviour
 		myConstantCloseCall = 1;
 		totalLife = 3;
 		// Arcade mode is timed, so it gets a single life.
-		if (isArcadeGame == m)
+		if (isArcadeGame)
 			totalLife = 1;
 		myFinalCoins = PlayerPrefs.GetInt("myFinalCoins");
 		// Font sizes scale from a 480-pixel-high layout, e.g. on a 1080-pixel screen 32 * 1080 /
@@ -157,11 +156,10 @@ public class playScene : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		float finalterrain1 = 236.2635f;
-		float finalterrain2 = 232.4798f;
-		float finalterrain3 = 225.5809f;
-		float finalterrain4 = 228.8104f;
-		bool moveterrain = true;
+		float laneX1 = 236.2635f;
+		float laneX2 = 232.4798f;
+		float laneX3 = 225.5809f;
+		float laneX4 = 228.8104f;
 		if (!isGamePaused)
 		{
 			// totalTime counts frames, so 3610 is about two minutes at the 30 fps target.
@@ -277,7 +275,7 @@ public class playScene : MonoBehaviour
 				{
 					if (myFrameCount % 45 == 0)
 					{
-						int[] carPosArr = new int[4] {(int)finalterrain1, (int)finalterrain2, (int)finalterrain3, (int)finalterrain4};
+						int[] carPosArr = new int[4] {(int)laneX1, (int)laneX2, (int)laneX3, (int)laneX4};
 						// Random.Range with ints excludes the maximum, so these pick any of the four
 						// lanes and any enemy prefab.
 						int randomCarPosIndex = Random.Range(0, 4);
@@ -290,9 +288,8 @@ public class playScene : MonoBehaviour
 						enemayCarInst.transform.position = enemyPos;
 						enemyArrList.Add(enemayCarInst);
 						enemyArrXPosList.Add(enemayCarInst.transform.position.x);
-						// isOneWayGame != true means two-way: cars in the lanes below x=230 are
-						// flagged to face the player.
-						if (isOneWayGame != moveterrain)
+						// In a two-way game, cars in the lanes below x=230 are flagged to face the player.
+						if (!isOneWayGame)
 						{
 							if (enemayCarInst.transform.position.x < 230)
 							{
@@ -319,7 +316,7 @@ public class playScene : MonoBehaviour
 							enemyPos1.y = 1.5f;
 							enemayCarInst1.transform.position = enemyPos1;
 							enemyArrList.Add(enemayCarInst1);
-							if (isOneWayGame != moveterrain)
+							if (!isOneWayGame)
 							{
 								if (enemayCarInst1.transform.position.x < 230)
 								{
@@ -357,8 +354,8 @@ public class playScene : MonoBehaviour
 				int i;
 				int k;
 				float enemyCarXPosDif;
-				Vector3 enemyCarLeftMov;
-				Quaternion enemyCarLeftQuat;
+				Vector3 enemyCarEuler;
+				Quaternion enemyCarRotation;
 				GameObject enemayArrCar;
 				GameObject enemayArrCar1;
 				// enemyArrList and enemyArrXPosList are parallel lists and must stay
@@ -424,18 +421,18 @@ public class playScene : MonoBehaviour
 						Vector3 enemyCarXPosVector;
 						enemyCarXPosVector = new Vector3(enemyCarXPosDif, 0, 0);
 						enemayArrCar.rigidbody.MovePosition(enemayArrCar.rigidbody.position + enemyCarXPosVector);
-						enemyCarLeftMov = new Vector3();
+						enemyCarEuler = new Vector3();
 						if (enemayArrCar.transform.position.x < 230)
 						{
 							if (isOneWayGame == false)
-								enemyCarLeftMov = new Vector3(0, 180, 0);
+								enemyCarEuler = new Vector3(0, 180, 0);
 							else
-								enemyCarLeftMov = new Vector3(0, 0, 0);
+								enemyCarEuler = new Vector3(0, 0, 0);
 						}
 						else
-							enemyCarLeftMov = new Vector3(0, 0, 0);
-						enemyCarLeftQuat = Quaternion.Euler(enemyCarLeftMov);
-						enemayArrCar.rigidbody.MoveRotation(enemyCarLeftQuat);
+							enemyCarEuler = new Vector3(0, 0, 0);
+						enemyCarRotation = Quaternion.Euler(enemyCarEuler);
+						enemayArrCar.rigidbody.MoveRotation(enemyCarRotation);
 					}
 					if (enemayArrCar.transform.position.z < myFinalCar.transform.position.z - 15)
 					{
